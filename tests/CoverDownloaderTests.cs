@@ -106,6 +106,7 @@ namespace CoverGrabber.Tests {
             Bitmap[] sources = { new Bitmap(40, 24), new Bitmap(10, 30) };
             Assert.Equal(new Size(16, 8), downloader.ResizeBitmap(sources[0], 16, 8).Size);
             Bitmap[] resized = downloader.ResizeBitmaps(sources, 16, 8);
+            Assert.Equal(2, resized.Length);
             Assert.All(resized, bitmap => Assert.Equal(new Size(16, 8), bitmap.Size));
             Assert.Equal(new Size(40, 24), sources[0].Size);
             Assert.Equal(new Size(10, 30), sources[1].Size);
