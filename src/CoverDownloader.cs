@@ -39,7 +39,10 @@ namespace CoverGrabber {
                 {
                     using (Stream stream = response.GetResponseStream())
                     {
-                        bitmap = new Bitmap(stream);
+                        // GDI+ reads the stream for the bitmap's whole life, so it gets a copy that stays open.
+                        MemoryStream memory = new MemoryStream();
+                        stream.CopyTo(memory);
+                        bitmap = new Bitmap(memory);
                     }
                 }
             }
