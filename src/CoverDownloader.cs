@@ -42,6 +42,7 @@ namespace CoverGrabber {
                         // GDI+ reads the stream for the bitmap's whole life, so it gets a copy that stays open.
                         MemoryStream memory = new MemoryStream();
                         stream.CopyTo(memory);
+                        memory.Position = 0;
                         bitmap = new Bitmap(memory);
                     }
                 }
